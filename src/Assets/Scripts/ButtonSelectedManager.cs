@@ -1,0 +1,135 @@
+using UnityEngine;
+
+public class ButtonSelectedManager : MonoBehaviour {
+	
+	public string skinName;
+	public string url;
+	public SystemManager sistem;
+	
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+
+	}
+	
+	void OnMouseUp() {
+		
+		if(gameObject.name == "btn_addFave")
+		{
+			if(!CekFavorite())
+			{
+				PlayerPrefs.SetString("favoriteData", "|"+url+PlayerPrefs.GetString("favoriteData"));
+				
+				GoogleAnalytics.instance.LogScreen("Favourite :"+skinName);
+			}
+			
+			else if(CekFavorite())
+			{
+				Unfavorited();
+
+				RefreshFavorite();
+			}
+			
+			CekFavoriteActive();
+		}
+			
+		else if(gameObject.name == "btn_download")
+		{
+			Application.OpenURL(url);
+			
+			CekDownloaded();
+		}
+	}
+	
+	public void CekFavoriteActive()
+	{
+		if(CekFavorite() && gameObject.name == "btn_addFave")
+		{
+			Color ini = gameObject.GetComponent<SpriteRenderer>().color;
+			
+			gameObject.GetComponent<SpriteRenderer>().color = new Color(0.6f,0.6f,0.6f,1);
+			
+		}
+		
+		else
+		{
+			Color ini = gameObject.GetComponent<SpriteRenderer>().color;
+			gameObject.GetComponent<SpriteRenderer>().color = new Color(1f,1f,1f,1);
+		}
+	}
+	
+	public void Unfavorited()
+	{
+		string datanya = PlayerPrefs.GetString("favoriteData");
+		
+		string[] arraynya = datanya.Split('|');
+		
+		string dataFix = string.Empty;
+		
+		foreach(string data in arraynya)
+			if(data!=url && data!=string.Empty)
+				dataFix+="|"+data;
+
+		PlayerPrefs.SetString("favoriteData", dataFix);
+	}
+	
+	private bool CekFavorite()
+	{
+		string datanya = PlayerPrefs.GetString("favoriteData");
+		
+		string[] arraynya = datanya.Split('|');
+		
+		bool baru = false;
+		
+		foreach(string data in arraynya)
+			if(data==url)
+				baru = true;
+		
+		return baru;
+	}
+
+	void RefreshFavorite()
+	{
+		if(sistem.imageFavoriteDone)
+		{
+			sistem.StartCoroutine("GetFavoriteImage");
+		}
+	}
+
+	private void CekDownloaded()
+	{
+		string data = PlayerPrefs.GetString("downloadedSkinID");
+		
+		string[] datanya = data.Split('|');
+		
+		int index = 0;
+		
+		bool sdhOke = false;
+		
+		string skinID =transform.parent.parent.gameObject.GetComponent<SelectedSkinManager>().data.skinID;
+			
+		int total = transform.parent.parent.gameObject.GetComponent<SelectedSkinManager>().data.totalDownload;
+		
+		foreach(string number in datanya)
+		{
+			if(number==skinID)
+			{
+				sdhOke = true;
+				break;
+			}
+			
+			index++;
+		}
+		
+		if(!sdhOke)
+		{
+			PlayerPrefs.SetString("downloadedSkinID", "|"+skinID+data);
+			sistem.UpdateDownload(skinID, total+1);
+		}
+	}
+}
