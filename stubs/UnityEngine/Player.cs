@@ -171,7 +171,7 @@ namespace UnityEngine {
 			}
 		}
 
-		// Prints each sprite and text of the active objects in hierarchy order, and the GUI field.
+		// Prints each sprite and text that can be seen on the active objects in hierarchy order, and the GUI field.
 		public static void Show() {
 			foreach (GameObject go in GameObject.all) {
 				if (go.transform.parent == null)
@@ -186,11 +186,11 @@ namespace UnityEngine {
 				return;
 			SpriteRenderer sprite = t.gameObject.GetComponent<SpriteRenderer>();
 			TextMesh text = t.gameObject.GetComponent<TextMesh>();
-			if (sprite && sprite.sprite) {
+			if (sprite && sprite.sprite && sprite.color.a > 0) {
 				Vector3 p = t.position;
 				Console.WriteLine("sprite " + t.name + " " + t.tag + " (" + p.x.ToString("F2") + ", " + p.y.ToString("F2") + ")" + (sprite.enabled ? "" : " hidden"));
 			}
-			if (text)
+			if (text && text.color.a > 0)
 				Console.WriteLine("text " + t.name + ": " + text.text);
 			foreach (Transform child in t.children)
 				Show(child);
