@@ -30,7 +30,7 @@ public class ButtonHeaderManager : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		if(gameObject.name!="btn_home" && gameObject.name!="btn_home_korean")
+		if(gameObject.name!="btn_home" && gameObject.name!="btn_home_korean" && gameObject.name!="btn_home_push")
 			{
 				
 				backgroundButton.SetActive(selected);
@@ -46,7 +46,7 @@ public class ButtonHeaderManager : MonoBehaviour {
 
 	void OnMouseDown() {
 
-		if(gameObject.name!="btn_home" && gameObject.name!="btn_home_korean"){
+		if(gameObject.name!="btn_home" && gameObject.name!="btn_home_korean" && gameObject.name!="btn_home_push"){
 			guiManager.searchOption = false;
 
 			otherButton1.SetSelected(false);

@@ -111,9 +111,13 @@ public class ButtonSelectedManager : MonoBehaviour {
 		
 		bool sdhOke = false;
 		
-		string skinID =transform.parent.parent.gameObject.GetComponent<SelectedSkinManager>().data.skinID;
+		GameObject header = transform.parent.parent.gameObject;
+
+		DatabaseType skin = header.GetComponent<SelectedSkinManager>() ? header.GetComponent<SelectedSkinManager>().data : header.GetComponent<SelectedSkinManagerKorean>() ? header.GetComponent<SelectedSkinManagerKorean>().data : header.GetComponent<SelectedSkinManagerPush>().data;
+
+		string skinID = skin.skinID;
 			
-		int total = transform.parent.parent.gameObject.GetComponent<SelectedSkinManager>().data.totalDownload;
+		int total = skin.totalDownload;
 		
 		foreach(string number in datanya)
 		{

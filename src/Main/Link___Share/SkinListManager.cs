@@ -157,7 +157,11 @@ public class SkinListManager : MonoBehaviour {
 	bool list;
 	
 	bool Latin (string letter) {
-		bool b = false;
+		bool b = true;
+
+		foreach(string korean in koreanLetter)
+			if(letter.Contains(korean))
+				b = false;
 
 		return b;
 	}

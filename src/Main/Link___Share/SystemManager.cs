@@ -139,7 +139,7 @@ public class SystemManager : MonoBehaviour {
 			catch {
 				exist = false;
 			}
-			if(!exist && imagesAllSkin.ToArray().Length <= dataAllSkin.ToArray().Length) {
+			if(!exist && imagesAllSkin.ToArray().Length < dataAllSkin.ToArray().Length) {
 				string imageUrl = "http://themeshop.example/kakaocontent/login/image/";
 				
 				WWW loadUrl = new WWW(imageUrl + dataAllSkin[i].skinID + "_main.png");
@@ -220,7 +220,7 @@ public class SystemManager : MonoBehaviour {
 			catch {
 				exist = false;
 			}
-			if(!exist && imagesPopular.ToArray().Length <= dataPopular.ToArray().Length) {
+			if(!exist && imagesPopular.ToArray().Length < dataPopular.ToArray().Length) {
 				string imageUrl = "http://themeshop.example/kakaocontent/login/image/";
 				
 				WWW loadUrl = new WWW(imageUrl + dataPopular[i].skinID + "_main.png");
