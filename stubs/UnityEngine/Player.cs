@@ -190,7 +190,7 @@ namespace UnityEngine {
 				Vector3 p = t.position;
 				Console.WriteLine("sprite " + t.name + " " + t.tag + " (" + p.x.ToString("F2") + ", " + p.y.ToString("F2") + ")" + (sprite.enabled ? "" : " hidden"));
 			}
-			if (text && text.color.a > 0)
+			if (text && text.color.a > 0 && text.text != string.Empty)
 				Console.WriteLine("text " + t.name + ": " + text.text);
 			foreach (Transform child in t.children)
 				Show(child);
