@@ -8,6 +8,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.Logging;
 
 // One skin a line: id|name|releaseDate|author|description|downloads|market|images|date
 List<string[]> skins = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "skins.txt"))
@@ -16,7 +17,9 @@ List<string[]> skins = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, 
 // A blank placeholder picture: the skins' art is not here.
 byte[] blank = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAQAAAC1HAwCAAAAC0lEQVR42mNkYAAAAAYAAjCB0C8AAAAASUVORK5CYII=");
 
-WebApplication app = WebApplication.Create(args);
+WebApplicationBuilder builder = WebApplication.CreateBuilder(args);
+builder.Logging.AddFilter("Microsoft.AspNetCore", LogLevel.Warning);
+WebApplication app = builder.Build();
 
 // Each skin as | + its fields joined by | + |
 IResult Answer(IEnumerable<string[]> list) {
