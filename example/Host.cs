@@ -5,11 +5,15 @@ using UnityEngine;
 public static class Host {
 
 	public static void Main() {
-		Scene.Load();
-		Run();
+		Start();
 		string line;
 		while (!Application.hasQuit && (line = Console.ReadLine()) != null)
 			Do(line);
+	}
+
+	public static void Start() {
+		Scene.Load();
+		Run();
 	}
 
 	// Frames run until a second of game time has passed with no download started.
