@@ -35,24 +35,21 @@ public static class Host {
 				}
 				// The camera is centred at the origin, 80 pixels a unit.
 				Vector3 p = target.transform.position;
-				Player.Press(target, new Vector3(middle.x + p.x * 80, middle.y + p.y * 80, 0));
-				Player.Step();
-				Player.Release();
+				Tap(target, new Vector3(middle.x + p.x * 80, middle.y + p.y * 80, 0));
 				break;
 			case "drag":
+				float dy = float.Parse(argument);
 				Player.Press(null, middle);
 				for (int i = 1; i <= 10; i++) {
 					Player.Step();
-					Player.Move(new Vector3(middle.x, middle.y + float.Parse(argument) * i / 10, 0));
+					Player.Move(new Vector3(middle.x, middle.y + dy * i / 10, 0));
 				}
 				Player.Step();
 				Player.Release();
 				break;
 			case "tap":
 				string[] point = argument.Split(' ');
-				Player.Press(null, new Vector3(float.Parse(point[0]), float.Parse(point[1]), 0));
-				Player.Step();
-				Player.Release();
+				Tap(null, new Vector3(float.Parse(point[0]), float.Parse(point[1]), 0));
 				break;
 			case "type":
 				Player.Type(argument);
@@ -71,5 +68,12 @@ public static class Host {
 				return;
 		}
 		Run();
+	}
+
+	// Press in one frame; the release is in the next.
+	static void Tap(GameObject target, Vector3 at) {
+		Player.Press(target, at);
+		Player.Step();
+		Player.Release();
 	}
 }
