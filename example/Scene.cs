@@ -9,7 +9,7 @@ public static class Scene {
 
 	public static void Load() {
 		Player.Clear();
-		blank = Sprite.Create(null, new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f), 100);
+		blank = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f), 100);
 
 		GameObject mainCamera = Make("Main Camera", null);
 		mainCamera.AddComponent<Camera>();

@@ -14,8 +14,8 @@ using Microsoft.Extensions.Logging;
 List<string[]> skins = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "skins.txt"))
 	.Where(line => line != string.Empty).Select(line => line.Split('|')).ToList();
 
-// A blank placeholder picture: the skins' art is not here.
-byte[] blank = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAQAAAC1HAwCAAAAC0lEQVR42mNkYAAAAAYAAjCB0C8AAAAASUVORK5CYII=");
+// A blank placeholder picture, 186 x 310 like the app's largest (the skins' art is not here).
+byte[] blank = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAALoAAAE2AQAAAAD+cLVLAAAALUlEQVR42u3JMQEAAAwCIPuX1gRLMHhJDxFCCCGEEEIIIYQQQgghhBBCCPEvBhN79JXxJ0paAAAAAElFTkSuQmCC");
 
 WebApplicationBuilder builder = WebApplication.CreateBuilder(args);
 builder.Logging.AddFilter("Microsoft.AspNetCore", LogLevel.Warning);

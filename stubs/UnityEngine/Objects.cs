@@ -223,12 +223,25 @@ namespace UnityEngine {
 
 	public class Sprite : Object {
 
+		// As Unity: no sprite when the rect reaches outside the texture.
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit) {
+			if (rect.x < 0 || rect.y < 0 || rect.x + rect.width > texture.width || rect.y + rect.height > texture.height) {
+				Debug.Log("Could not create a sprite: the rect is outside the texture");
+				return null;
+			}
 			return new Sprite();
 		}
 	}
 
 	public class Texture2D : Object {
+
+		public readonly int width;
+		public readonly int height;
+
+		public Texture2D(int width, int height) {
+			this.width = width;
+			this.height = height;
+		}
 	}
 
 	public class TextMesh : Component {

@@ -1,6 +1,7 @@
 // Unity engine stand-in (Unity is not rebuilt): time, screen, input, GUI, PlayerPrefs, the
 // application and WWW, as the scripts call them.
 using System;
+using System.Buffers.Binary;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -187,6 +188,13 @@ namespace UnityEngine {
 
 		public string text { get { return Encoding.UTF8.GetString(download.Result); } }
 
-		public Texture2D texture { get { return new Texture2D(); } }
+		// The size in the PNG header; anything else gives Unity's 8 x 8 error picture.
+		public Texture2D texture {
+			get {
+				byte[] bytes = download.Result;
+				bool png = bytes.Length > 24 && Encoding.ASCII.GetString(bytes, 1, 3) == "PNG";
+				return png ? new Texture2D(BinaryPrimitives.ReadInt32BigEndian(bytes.AsSpan(16)), BinaryPrimitives.ReadInt32BigEndian(bytes.AsSpan(20))) : new Texture2D(8, 8);
+			}
+		}
 	}
 }
