@@ -50,6 +50,10 @@ public class JobTests : Phone {
 		Do("click pinkbear", "click btn_addFave", "click btn_home", "click btn_favorite");
 		Assert.Equal("|pinkbear", PlayerPrefs.GetString("favoriteData"));
 		Assert.Equal(new[] { "pinkbear" }, Tiles("Favorite"));
+		// A favourite whose skin has left the server gets the error picture; the rest still load.
+		PlayerPrefs.SetString("favoriteData", "|gone|pinkbear");
+		Do("click btn_favorite");
+		Assert.Equal(new[] { "gone", "pinkbear" }, Tiles("Favorite"));
 	}
 
 	[Fact]

@@ -70,6 +70,10 @@ namespace UnityEngine {
 			return a + (b - a) * Math.Clamp(t, 0, 1);
 		}
 
+		public static int Min(int a, int b) {
+			return Math.Min(a, b);
+		}
+
 		public static float MoveTowards(float current, float target, float maxDelta) {
 			if (Math.Abs(target - current) <= maxDelta)
 				return target;

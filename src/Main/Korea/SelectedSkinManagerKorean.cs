@@ -84,7 +84,8 @@ public class SelectedSkinManagerKorean : MonoBehaviour {
 			
 			yield return loadURL;
 			
-			Sprite newSprite = Sprite.Create(loadURL.texture, new Rect(0,0,186,310), new Vector2(0.5f, 0.5f), 70);
+			Texture2D texture = loadURL.texture;
+			Sprite newSprite = Sprite.Create(texture, new Rect(0,0,Mathf.Min(186, texture.width),Mathf.Min(310, texture.height)), new Vector2(0.5f, 0.5f), 70);
 			newSprite.name = data.skinID + "_sample" + i;
 			if (!imageSample.Contains(newSprite)) {
 				

@@ -146,7 +146,8 @@ public class SystemManager : MonoBehaviour {
 				
 				yield return loadUrl;
 				
-				Sprite image = Sprite.Create(loadUrl.texture, new Rect(0,0,164,310), new Vector2(0.5f, 0.5f), 87);
+				Texture2D texture = loadUrl.texture;
+				Sprite image = Sprite.Create(texture, new Rect(0,0,Mathf.Min(164, texture.width),Mathf.Min(310, texture.height)), new Vector2(0.5f, 0.5f), 87);
 				image.name = dataAllSkin[i].skinID;
 				imagesAllSkin.Add(image);
 				SpawnImage(panelAllSkin, image, "AllSkin", i);
@@ -227,7 +228,8 @@ public class SystemManager : MonoBehaviour {
 				
 				yield return loadUrl;
 
-				Sprite image = Sprite.Create(loadUrl.texture, new Rect(0,0,164,310), new Vector2(0.5f, 0.5f), 87);
+				Texture2D texture = loadUrl.texture;
+				Sprite image = Sprite.Create(texture, new Rect(0,0,Mathf.Min(164, texture.width),Mathf.Min(310, texture.height)), new Vector2(0.5f, 0.5f), 87);
 				image.name = dataPopular[i].skinID;
 				imagesPopular.Add(image);
 				SpawnImage(panelPopular, image, "Popular", i);
@@ -314,7 +316,8 @@ public class SystemManager : MonoBehaviour {
 					
 					yield return loadUrl;
 					
-					imageFromExisting = Sprite.Create(loadUrl.texture, new Rect(0,0,164,310), new Vector2(0.5f, 0.5f), 87);
+					Texture2D texture = loadUrl.texture;
+					imageFromExisting = Sprite.Create(texture, new Rect(0,0,Mathf.Min(164, texture.width),Mathf.Min(310, texture.height)), new Vector2(0.5f, 0.5f), 87);
 					imageFromExisting.name = id;
 				}
 				
@@ -381,7 +384,8 @@ public class SystemManager : MonoBehaviour {
 				
 				yield return loadUrl2;
 				
-				imageFromExisting = Sprite.Create(loadUrl2.texture, new Rect(0,0,164,310), new Vector2(0.5f, 0.5f), 87);
+				Texture2D texture = loadUrl2.texture;
+				imageFromExisting = Sprite.Create(texture, new Rect(0,0,Mathf.Min(164, texture.width),Mathf.Min(310, texture.height)), new Vector2(0.5f, 0.5f), 87);
 				imageFromExisting.name = dt.skinID;
 			}
 			
