@@ -78,7 +78,8 @@ public class JobTests : Phone {
 
 	[Fact]
 	public void PushOpensTheNamedSkin() {
-		Do("push lemon");
+		Do("push nosuchskin", "push lemon");
+		Assert.DoesNotContain("Exception", output.ToString());
 		Assert.True(Shown("[HEADER SELECTED PUSH]"));
 		Assert.Equal(": " + Skin("lemon")[4], Text("author"));
 	}

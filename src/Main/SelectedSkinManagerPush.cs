@@ -45,6 +45,8 @@ public class SelectedSkinManagerPush : MonoBehaviour {
 		
 		Debug.Log(request.text);
 		datas = request.text.Split('|');
+		if(datas.Length < 10)
+			yield break;
 		data.skinID = datas[1];
 		data.skinName = datas[2];
 		int result = 0;
