@@ -183,7 +183,7 @@ public class SystemManager : MonoBehaviour {
 				StopCoroutine("RefreshAllSkin");
 			}
 			else {
-				StartCoroutine("GetAllSkinImage");
+				StartCoroutine("GetAllSkinDatabase");
 			}
 		}
 
