@@ -82,6 +82,12 @@ public class JobTests : Phone {
 		Assert.DoesNotContain("Exception", output.ToString());
 		Assert.True(Shown("[HEADER SELECTED PUSH]"));
 		Assert.Equal(": " + Skin("lemon")[4], Text("author"));
+		// A push while the samples load: those of the new skin load once each.
+		GameObject.Find("PushHandler").SendMessage("PushHandle", "nightsky");
+		for (int i = 0; i < 3; i++)
+			Player.Step();
+		Do("push pinkbear");
+		Assert.Equal(3, Tiles("Sample").Count(name => name.StartsWith("pinkbear")));
 	}
 
 	[Fact]
@@ -90,6 +96,13 @@ public class JobTests : Phone {
 		Assert.False(Shown("[HEADER SELECTED]"));
 		Assert.Empty(GameObject.FindGameObjectsWithTag("Sample"));
 		Assert.Equal(15, Tiles("AllSkin").Length);
+		// Back while the samples load: the next skin still loads its own.
+		Player.Press(GameObject.Find("pinkbear"), new Vector3(0, 0, 0));
+		Player.Step();
+		Player.Release();
+		Player.Step();
+		Do("key Escape", "click nightsky");
+		Assert.Contains("nightsky_sample1", Tiles("Sample"));
 	}
 
 	[Fact]

@@ -76,7 +76,7 @@ public class SelectedSkinManagerPush : MonoBehaviour {
 	void Update () {
 		
 		if (gameObject.activeSelf && !getData && start && gotData) {
-			StartCoroutine(LoadImageSample());
+			StartCoroutine("LoadImageSample");
 			getData = true;
 		}
 		
@@ -103,6 +103,7 @@ public class SelectedSkinManagerPush : MonoBehaviour {
 		}
 		catch{}
 		
+		StopCoroutine("LoadImageSample");
 		ssM.posisiAkhir = 0;
 		
 		data = dataFromArray;

@@ -83,6 +83,7 @@ public class SelectedSkinManager : MonoBehaviour {
 		buttonDownload.url = "market://details?id="+data.market;
 
 		start = true;
+		getData = false;
 	}
 	
 	IEnumerator LoadImageSample() {

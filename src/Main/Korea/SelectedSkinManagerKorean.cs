@@ -73,6 +73,7 @@ public class SelectedSkinManagerKorean : MonoBehaviour {
 		buttonDownload.url = "market://details?id=" + data.market;
 		
 		start = true;
+		getData = false;
 	}
 	
 	IEnumerator LoadImageSample() {
