@@ -191,7 +191,7 @@ public class SystemManager : MonoBehaviour {
 	
 	IEnumerator GetPopularDatabase() {
 		popularLoaded = false;
-		imageAllSkinDone = false;
+		imagePopularDone = false;
 		WWW loadUrl = new WWW(sortByDownloadURL);
 		yield return loadUrl;
 		
