@@ -50,15 +50,12 @@ public class ButtonSelectedManager : MonoBehaviour {
 	{
 		if(CekFavorite() && gameObject.name == "btn_addFave")
 		{
-			Color ini = gameObject.GetComponent<SpriteRenderer>().color;
-			
 			gameObject.GetComponent<SpriteRenderer>().color = new Color(0.6f,0.6f,0.6f,1);
 			
 		}
 		
 		else
 		{
-			Color ini = gameObject.GetComponent<SpriteRenderer>().color;
 			gameObject.GetComponent<SpriteRenderer>().color = new Color(1f,1f,1f,1);
 		}
 	}
@@ -107,8 +104,6 @@ public class ButtonSelectedManager : MonoBehaviour {
 		
 		string[] datanya = data.Split('|');
 		
-		int index = 0;
-		
 		bool sdhOke = false;
 		
 		GameObject header = transform.parent.parent.gameObject;
@@ -126,8 +121,6 @@ public class ButtonSelectedManager : MonoBehaviour {
 				sdhOke = true;
 				break;
 			}
-			
-			index++;
 		}
 		
 		if(!sdhOke)
