@@ -81,13 +81,13 @@ public class ButtonSelectedManager : MonoBehaviour {
 		
 		string[] arraynya = datanya.Split('|');
 		
-		bool baru = false;
+		bool ada = false;
 		
 		foreach(string data in arraynya)
 			if(data==url)
-				baru = true;
+				ada = true;
 		
-		return baru;
+		return ada;
 	}
 
 	void RefreshFavorite()
@@ -114,9 +114,9 @@ public class ButtonSelectedManager : MonoBehaviour {
 			
 		int total = skin.totalDownload;
 		
-		foreach(string number in datanya)
+		foreach(string id in datanya)
 		{
-			if(number==skinID)
+			if(id==skinID)
 			{
 				sdhOke = true;
 				break;
