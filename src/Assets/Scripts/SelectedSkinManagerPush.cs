@@ -49,20 +49,16 @@ public class SelectedSkinManagerPush : MonoBehaviour {
 			yield break;
 		data.skinID = datas[1];
 		data.skinName = datas[2];
-		int result = 0;
+		int result;
 		int.TryParse(datas[3], out result);
 		data.releaseDate = result;
 		data.author = datas[4];
 		data.skinDesc = datas[5];
 
-		result = 0;
-		int.TryParse(datas[6], out result);
-		data.totalDownload = result;
+		int.TryParse(datas[6], out data.totalDownload);
 		data.market = datas[7];
 
-		result = 0;
-		int.TryParse(datas[8], out result);
-		data.totalImage = result;
+		int.TryParse(datas[8], out data.totalImage);
 
 		data.dateRelese = datas[9];
 
