@@ -13,8 +13,6 @@ public class SkinListManager : MonoBehaviour {
 	private Vector2 posisiMouseAwal;
 	
 	private GuiManager guiManager;
-
-	private GameObject headerSelected;
 	
 	// Use this for initialization
 	void Start () {
@@ -153,8 +151,6 @@ public class SkinListManager : MonoBehaviour {
 		"로", "지", "원", "하", "는", "카", "카", "오", "톡", "테", "마", "스", "킨", "입", "니", "다", "카", 
 		"카", "오", "톡", "을", "설", "치", "하", "신", "후", "테", "마", "를", "설", "치", "하", "세", "요"
 		};
-	
-	bool list;
 	
 	bool Latin (string letter) {
 		bool b = true;
